@@ -223,7 +223,7 @@ public class PlayerController : MonoBehaviour {
     /// Three speed bands by stick y: above 0.8 runs at 1.5 x runSpeed, between 0 and 0.8 at
     /// runSpeed / 1.5, and backward at a third of runSpeed scaled by the negative y. Example:
     /// runSpeed 10, speedFocus 1, y 1 and fixedDeltaTime 0.02 move 0.3 units per step. A y of
-    /// exactly 0.8 matches no band and leaves vel at zero.
+    /// exactly 0.8 walks.
     /// </summary>
     public void MovePlayer() {
         if (eatf == 0f && attackf == 0f)
@@ -236,7 +236,7 @@ public class PlayerController : MonoBehaviour {
                 animstate = 1;
                 vel += base.transform.forward * this.runSpeed * 3f / 2f * Time.fixedDeltaTime * gm.JoyPos.y * this.speedFocus;
             }
-            else if (gm.JoyPos.y < 0.8f && gm.JoyPos.y > 0)
+            else if (gm.JoyPos.y <= 0.8f && gm.JoyPos.y > 0)
             {
                 animstate = 2;
                 vel += base.transform.forward * this.runSpeed * Time.fixedDeltaTime * gm.JoyPos.y * this.speedFocus /1.5f;
@@ -284,6 +284,7 @@ public class PlayerController : MonoBehaviour {
     public void PlayerFood()
     {
         animstate = 3;
+        eatf = eattimer;
         if ((PTC.coltag == "Bot") || (PTC.coltag == "food")) {
             // special_names is indexed by LevelCurrent, so it needs an entry for every level
             // played. Only targets inside the task zone count toward the mission.
@@ -815,7 +816,7 @@ public class PlayerController : MonoBehaviour {
             }
             else if (gm.playerInfo.LevelCurrent == 9)
             {
-                if (currentQuestItem >= 4)
+                if (currentQuestItem >= 3)
                 {
                     WINWIN();
                 }
@@ -892,10 +893,10 @@ public class PlayerController : MonoBehaviour {
         // Uses an integer percentage, so 25 health out of 100 counts as low. Above 25 percent,
         // hpCheck simply follows health.
         if (((healthCurrent * 100) / healthMax) <= 25) {
+            inHp.SetBool("LOW", (hpCheck > healthCurrent));
             if (hpCheck > healthCurrent) {
                 hpCheck = healthCurrent;
             }
-            inHp.SetBool("LOW", (hpCheck > healthCurrent));
         } else {
             hpCheck = healthCurrent;
         }

@@ -1,0 +1,7 @@
+public enum NPCType {
+    Deer,
+    Fox,
+    Bear,
+    Horse,
+    Wolf
+}
