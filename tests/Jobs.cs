@@ -149,6 +149,7 @@ public class Jobs {
         for (int i = 0; i < 3; i++) Run(s, "front FOOD_Hay" + i + " food", "use", "wait 0.1");
         Assert.Equal(GameState.win, s.gm.gameState);
         Assert.Null(GameObject.Find("GameMenu"));
+        Assert.Contains("XP=60", System.IO.File.ReadAllText("PlayerPrefs.txt"));
         Assert.Equal(60, Scene.Load(2, 0).pc.GetXP());
     }
 

@@ -70,7 +70,10 @@ namespace UnityEngine {
 
         public static void SetInt(string key, int value) { Values[key] = value; }
 
-        public static void DeleteAll() { Values.Clear(); }
+        public static void DeleteAll() {
+            Values.Clear();
+            File.Delete(FileName);
+        }
 
         public static void Save() {
             List<string> lines = new List<string>();
