@@ -24,7 +24,7 @@ public class Jobs {
         PlayerPrefs.SetInt("XP", 50);
         Scene s = Scene.Load(13, 0);
         Assert.Equal(s.pc.level13StartPos.position, s.pc.player.transform.position);
-        Assert.Equal(100, s.pc.healthCurrent + s.pc.energyCurrent + s.pc.foodCurrent + s.pc.waterCurrent - 300);
+        Assert.All(new[] { s.pc.healthCurrent, s.pc.energyCurrent, s.pc.foodCurrent, s.pc.waterCurrent }, v => Assert.Equal(100, v));
         Assert.Equal(50, s.pc.GetXP());
         Assert.Equal(1, s.pc.GetPLEVEL());
         Assert.Equal("Deliver the honey", s.pc.TEXTMISS2.text);
