@@ -21,8 +21,10 @@ public class PlayerTriggerCollider : MonoBehaviour {
     }
 
     void OnTriggerExit(Collider col) {
-        colobj = null;
-        coltag = null;
+        if (col.gameObject == colobj) {
+            colobj = null;
+            coltag = null;
+        }
     }
 
 }
