@@ -382,15 +382,15 @@ public class PlayerController : MonoBehaviour {
         }
     }
 
-    float t;
+    float statsTimer;
 
     private float jumpf;
     private float eattimer;
     private float eatf;
-    private float trft;
+    private float trForwardTimer;
     private float attacktimer;
     private float attackf, attackfBack;
-    private float tenergy; // Restore energy
+    private float energyTimer; // Restore energy
     private float maxspeed;
     private float oot;
     private Vector3 trforlocalscale;
@@ -398,7 +398,7 @@ public class PlayerController : MonoBehaviour {
 
     private bool swimbool;
 
-    private Rigidbody rbpl;
+    private Rigidbody playerRigidbody;
 
     /// <summary>
     /// Runs after Awake, which assigns gm, so gm is ready here. Story mode (GameMode 0) shows one
@@ -581,9 +581,9 @@ public class PlayerController : MonoBehaviour {
         // a single frame.
         trForward.localScale = this.trforlocalscale;
 
-        trft += Time.deltaTime;
-        if (trft > 1f) {
-            trft = 0f;
+        trForwardTimer += Time.deltaTime;
+        if (trForwardTimer > 1f) {
+            trForwardTimer = 0f;
             trForward.localScale = new Vector3(this.trforlocalscale.x, this.trforlocalscale.y, 0.01f);
         }
 
@@ -623,9 +623,9 @@ public class PlayerController : MonoBehaviour {
         // Every 4 seconds food drops by 2 and water by 1, so 100 food lasts 200 seconds and 100
         // water lasts 400. Each empty stat then costs 1 health per tick and flashes red. An active
         // object named FadeRed must exist in the scene.
-        t += Time.deltaTime;
-        if (t > 4.0f) {
-            t = 0.0f;
+        statsTimer += Time.deltaTime;
+        if (statsTimer > 4.0f) {
+            statsTimer = 0.0f;
             foodCurrent -= 2;
             if (foodCurrent <= 0) {
                 healthCurrent -= 1;
@@ -666,17 +666,17 @@ public class PlayerController : MonoBehaviour {
 
         // Energy regenerates by 2 every 0.15 seconds while the stick is centred. It drains by 1
         // per second when pushing forward above 0.5. Time.deltaTime here equals the fixed step.
-        this.tenergy += Time.deltaTime;
+        this.energyTimer += Time.deltaTime;
         if (gm.JoyPos.y == 0f && gm.JoyPos.x == 0f) {
-            if (this.tenergy > 0.15f) {
-                this.tenergy = 0f;
+            if (this.energyTimer > 0.15f) {
+                this.energyTimer = 0f;
                 this.energyCurrent += 2;
                 if (this.energyCurrent >= this.energyMax) {
                     this.energyCurrent = this.energyMax;
                 }
             }
-        } else if (gm.JoyPos.y > 0.5f && this.tenergy > 1f) {
-            this.tenergy = 0f;
+        } else if (gm.JoyPos.y > 0.5f && this.energyTimer > 1f) {
+            this.energyTimer = 0f;
             this.energyCurrent--;
             if (this.energyCurrent <= 0) {
                 this.energyCurrent = 0;
@@ -713,7 +713,7 @@ public class PlayerController : MonoBehaviour {
          player.GetComponent<Rigidbody>().useGravity = true;
         gm = GetComponent<GameManager>();
 
-        this.rbpl = player.GetComponent<Rigidbody>();
+        this.playerRigidbody = player.GetComponent<Rigidbody>();
         this.animstate = 0;
         this.eattimer = 1f;
         this.attacktimer = 0.8f;
