@@ -234,17 +234,17 @@ public class PlayerController : MonoBehaviour {
             if (gm.JoyPos.y > 0.8f)
             {
                 animstate = 1;
-                vel += base.transform.forward * this.runSpeed * 3f / 2f * Time.fixedDeltaTime * gm.JoyPos.y * this.speedFocus;
+                vel += transform.forward * this.runSpeed * 3f / 2f * Time.fixedDeltaTime * gm.JoyPos.y * this.speedFocus;
             }
             else if (gm.JoyPos.y <= 0.8f && gm.JoyPos.y > 0)
             {
                 animstate = 2;
-                vel += base.transform.forward * this.runSpeed * Time.fixedDeltaTime * gm.JoyPos.y * this.speedFocus /1.5f;
+                vel += transform.forward * this.runSpeed * Time.fixedDeltaTime * gm.JoyPos.y * this.speedFocus /1.5f;
             }
             else if (gm.JoyPos.y < 0)
             {
                 animstate = 5;
-                vel += base.transform.forward * this.runSpeed * Time.fixedDeltaTime * gm.JoyPos.y/3 * this.speedFocus;
+                vel += transform.forward * this.runSpeed * Time.fixedDeltaTime * gm.JoyPos.y/3 * this.speedFocus;
             }
             player.transform.Translate(vel);
             // Pitch follows speed relative to base_runSpeed. For example, runSpeed 12 with a
@@ -649,7 +649,7 @@ public class PlayerController : MonoBehaviour {
     private void UpdateMovement() {
         // Adds up to 5 to the base speed from the energy percent, which is integer-divided first.
         // For example, 50 of 100 energy gives 50 / 20 = 2.5 extra.
-        this.runSpeed = (float)(this.energyCurrent * 100 / this.energyMax) / 20f + this.maxspeed;
+        this.runSpeed = (this.energyCurrent * 100 / this.energyMax) / 20f + this.maxspeed;
         // A stick x of exactly 0 skips turning.
         if (gm.JoyPos.x < 0f) {
             this.RotatePlayer();
@@ -925,10 +925,10 @@ public class PlayerController : MonoBehaviour {
         // The bars are drawn before the clamps below, and Image.fillAmount itself is limited to
         // the range 0 to 1. The clamps cover gains from eating, drinking and healing made
         // elsewhere.
-        barHealth.fillAmount = (float)healthCurrent / (float)healthMax;
-        barEnergy.fillAmount = (float)energyCurrent / (float)energyMax;
-        barFood.fillAmount = (float)foodCurrent / (float)foodMax;
-        barWater.fillAmount = (float)waterCurrent / (float)waterMax;
+        barHealth.fillAmount = (float)healthCurrent / healthMax;
+        barEnergy.fillAmount = (float)energyCurrent / energyMax;
+        barFood.fillAmount = (float)foodCurrent / foodMax;
+        barWater.fillAmount = (float)waterCurrent / waterMax;
         if (healthCurrent > healthMax) {
             healthCurrent = healthMax;
         }
